@@ -260,6 +260,6 @@ public class PlayerController : MonoBehaviour {
 
     void DecidePlayerSkin()
     {
-        
+        mySprite.sprite = playerBalls[GameManager.instance.selectedSkin];
     }
 }

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class managerVars : ScriptableObject {
+	public AudioClip jumpSound, coinSound, basketSound, deathSound;
+}
