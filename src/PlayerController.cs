@@ -212,6 +212,7 @@ public class PlayerController : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (0.5f);
 		BasketHolder.instance.SelectBasket ();
+		int lastScore = GameManager.instance.currentScore;
 
 		if (mode == Mode.normal) {
 			GameManager.instance.currentScore++;
@@ -221,9 +222,7 @@ public class PlayerController : MonoBehaviour {
 			GameManager.instance.currentScore += 4;
 		}
 		GameUI.instance.gameMenuUI.scoreText.text = "" + GameManager.instance.currentScore;
-		// Only exact multiples of 15 raise speed, so a +2 or +4 jump past one (e.g. 14 to 16)
-		// skips that raise.
-		if (GameManager.instance.currentScore % 15 == 0 && GameManager.instance.currentScore != 0) {
+		if (GameManager.instance.currentScore / 15 > lastScore / 15) {
 			BasketHolder.speed += 0.001f;
 		}
 	}

@@ -80,10 +80,10 @@ public class Timer : MonoBehaviour {
 		if (GameManager.instance.currentScore >= scoreToOvercome) {
 			scoreToOvercome += scoreMilestone;
 			timeAmt -= timeAmt * timeReducer;
-			time = timeAmt;
 			if (timeAmt < 4) {
 				timeAmt = 4;
 			}
+			time = timeAmt;
 		}
 	}
 }

@@ -131,7 +131,7 @@ public class GameTests {
 		Basket ();
 		Assert.False (warning.enabled);
 		GameManager.instance.currentScore = 10;
-		Play ("wait 4");
+		Play ("wait 4.1");
 		Assert.Equal (4, Timer.instance.timeAmt);
 		Saw ("sound: death");
 		Assert.False (Find ("game menu").activeSelf);
